@@ -34,7 +34,7 @@ namespace UnityEngine
 		public static float deltaTime = 1f / 50;
 	}
 
-	// The mouse is a device: its buttons are held where a test sets them.
+	// The mouse is a device: a test holds its buttons.
 	public static class Input
 	{
 		public static bool[] held = new bool[3];
@@ -55,7 +55,6 @@ namespace UnityEngine
 	public class Component
 	{
 		public GameObject gameObject;
-		// False for a missing object.
 		public static implicit operator bool (Component component) => component is not null;
 	}
 
@@ -80,7 +79,7 @@ namespace UnityEngine
 	{
 		public string name;
 		public Transform transform = new Transform ();
-		internal List<Component> components = new List<Component> ();
+		internal List<Component> components = new ();
 		public GameObject (string name) { this.name = name; Engine.scene.Add (this); }
 		public static GameObject Find (string name) => Engine.scene.Find (o => o.name == name);
 		public Rigidbody rigidbody => components.OfType<Rigidbody> ().FirstOrDefault ();
@@ -93,12 +92,11 @@ namespace UnityEngine
 		}
 	}
 
-	// The engine's part: each frame, at 50 a second, it calls each new behaviour's Start and starts its Main
-	// as a coroutine, resumes the coroutines that are due, then calls every LateUpdate.
+	// The engine's frame loop: Start and Main (a coroutine) of new behaviours, due coroutines, then LateUpdate.
 	public static class Engine
 	{
-		internal static List<GameObject> scene = new List<GameObject> ();
-		static List<(IEnumerator routine, float due)> routines = new List<(IEnumerator, float)> ();
+		internal static List<GameObject> scene = new ();
+		static List<(IEnumerator routine, float due)> routines = new ();
 		static float time;
 
 		public static void NewScene ()
@@ -134,7 +132,7 @@ namespace UnityEngine
 		static void Resume (IEnumerator routine)
 		{
 			if (routine.MoveNext ())
-				routines.Add ((routine, time + (routine.Current is WaitForSeconds wait ? wait.seconds : Time.deltaTime)));
+				routines.Add ((routine, time + ((WaitForSeconds) routine.Current).seconds));
 		}
 	}
 }
